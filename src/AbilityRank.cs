@@ -1,0 +1,6 @@
+public class AbilityRank
+{
+	public string title;
+	public int price;
+	public string description;
+}

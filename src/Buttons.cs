@@ -1,0 +1,8 @@
+public enum Buttons
+{
+	A,
+	B,
+	Left,
+	Right,
+	Down
+}

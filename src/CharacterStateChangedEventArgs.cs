@@ -1,0 +1,6 @@
+using System;
+
+public class CharacterStateChangedEventArgs : EventArgs
+{
+	public CharacterState characterState;
+}

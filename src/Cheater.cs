@@ -1,0 +1,4 @@
+public static class Cheater
+{
+	public static bool godMode;
+}

@@ -1,0 +1,5 @@
+public enum Condition
+{
+	GreaterThan,
+	LessThan
+}

@@ -1,0 +1,5 @@
+public enum Directions
+{
+	Right = 1,
+	Left = -1
+}

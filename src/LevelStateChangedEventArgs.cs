@@ -1,0 +1,6 @@
+using System;
+
+public class LevelStateChangedEventArgs : EventArgs
+{
+	public LevelState levelState;
+}

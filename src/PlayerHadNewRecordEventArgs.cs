@@ -1,0 +1,6 @@
+using System;
+
+public class PlayerHadNewRecordEventArgs : EventArgs
+{
+	public float newRecord;
+}

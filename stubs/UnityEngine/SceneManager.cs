@@ -1,0 +1,62 @@
+// Stand-in for UnityEngine.SceneManagement. Loading a scene destroys the objects of the one
+// before and builds the new one from the builder the host gave for its name (a scene file in
+// Unity); the built objects get Awake and OnEnable only once the whole scene stands. An async
+// load completes at the start of the next frame.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        /// <summary>Host-only: the builder of each scene, by name.</summary>
+        public static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+        static Scene _active;
+        static string _pendingName;
+        static AsyncOperation _pending;
+
+        public static Scene GetActiveScene() => _active;
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            _pendingName = sceneName;
+            return _pending = new AsyncOperation();
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            Engine.Unload();
+            _active = new Scene { name = sceneName };
+            Engine.building = true;
+            try
+            {
+                if (builders.TryGetValue(sceneName, out var build)) build();
+                else Debug.LogWarning("Scene '" + sceneName + "' has no builder; it is loaded empty.");
+            }
+            finally
+            {
+                Engine.building = false;
+            }
+            Engine.SyncAll();
+        }
+
+        internal static void CompleteLoad()
+        {
+            if (_pending == null) return;
+            var operation = _pending;
+            _pending = null;
+            LoadScene(_pendingName);
+            operation.progress = 1f;
+            operation.isDone = true;
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+}
