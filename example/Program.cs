@@ -7,6 +7,7 @@
 //   load Scene                               loads a scene by name
 //   labels                                   the visible labels
 //   print Type[@object|#index][.member]      a value, or all of a type's own
+//   set Type[@object|#index].member value     what the player types into a field
 // With --offline the GameSparks backend does not answer.
 using System;
 using System.Collections;
@@ -34,6 +35,7 @@ public static class Program
         {
             if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());
+            string scene = SceneManager.GetActiveScene().name;
             try
             {
                 Run(line);
@@ -42,6 +44,7 @@ public static class Program
             {
                 Console.WriteLine("! " + (e is TargetInvocationException ? e.InnerException : e).Message);
             }
+            if (SceneManager.GetActiveScene().name != scene) Console.WriteLine("  (scene " + SceneManager.GetActiveScene().name + ")");
         }
     }
 
@@ -79,6 +82,13 @@ public static class Program
             case "print":
                 Print(words[1]);
                 break;
+            case "set":
+                int dot = words[1].LastIndexOf('.');
+                var instance = Target(words[1].Substring(0, dot), out var type);
+                var member = type.GetMember(words[1].Substring(dot + 1), All).First();
+                if (member is FieldInfo field) field.SetValue(instance, Value(words[2], field.FieldType));
+                else ((PropertyInfo)member).SetValue(instance, Value(words[2], ((PropertyInfo)member).PropertyType));
+                break;
             default:
                 throw new ArgumentException("unknown command " + words[0]);
         }
@@ -100,15 +110,15 @@ public static class Program
 
     static void Invoke(Type type, object instance, string name, List<string> args)
     {
-        var method = type.GetMethods(All).First(m => m.Name == name && m.GetParameters().Count(p => !p.IsOptional) <= args.Count);
+        var method = type.GetMethods(All).First(m => m.Name == name);
         var parameters = method.GetParameters();
         var values = new object[parameters.Length];
-        for (int i = 0; i < parameters.Length; i++)
+        for (int i = 0, next = 0; i < parameters.Length; i++)
         {
             var p = parameters[i].ParameterType;
             values[i] = p == typeof(object) ? null
-                : typeof(EventArgs).IsAssignableFrom(p) ? Fields(p, args.Skip(i).ToList())
-                : i < args.Count ? Value(args[i], p) : parameters[i].DefaultValue;
+                : typeof(EventArgs).IsAssignableFrom(p) ? Fields(p, args.Skip(next).ToList())
+                : next < args.Count ? Value(args[next++], p) : parameters[i].DefaultValue;
         }
         method.Invoke(instance, values);
     }
@@ -131,10 +141,9 @@ public static class Program
         if (type == typeof(GameObject)) return Engine.sceneObjects.First(o => o.name == word);
         if (typeof(Component).IsAssignableFrom(type)) return Engine.sceneObjects.First(o => o.name == word).GetComponents<Component>().First(type.IsInstanceOfType);
         if (type == typeof(Color)) return typeof(Color).GetProperty(word).GetValue(null);
-        var numbers = word.Split(',').Select(Parse<float>).Concat(new float[3]).ToArray();
-        if (type == typeof(Vector3)) return new Vector3(numbers[0], numbers[1], numbers[2]);
-        if (type == typeof(Vector2)) return new Vector2(numbers[0], numbers[1]);
-        return Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
+        if (type != typeof(Vector3) && type != typeof(Vector2)) return Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
+        var n = word.Split(',').Select(Parse<float>).Concat(new float[3]).ToArray();
+        return type == typeof(Vector3) ? new Vector3(n[0], n[1], n[2]) : (object)new Vector2(n[0], n[1]);
     }
 
     static T Parse<T>(string word) => (T)Convert.ChangeType(word, typeof(T), CultureInfo.InvariantCulture);
@@ -158,7 +167,7 @@ public static class Program
     {
         int dot = spec.IndexOf('.');
         var instance = Target(dot < 0 ? spec : spec.Substring(0, dot), out var type);
-        var flags = BindingFlags.Public | BindingFlags.NonPublic | (instance == null ? BindingFlags.Static : BindingFlags.Instance);
+        var flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | (instance == null ? 0 : BindingFlags.Instance);
         var members = type.GetMembers(flags | (dot < 0 ? BindingFlags.DeclaredOnly : 0))
             .Where(m => (dot < 0 ? !m.Name.StartsWith("_") && !m.Name.Contains("<") : m.Name == spec.Substring(dot + 1)) && (m is FieldInfo || (m is PropertyInfo p && p.GetIndexParameters().Length == 0)));
         foreach (var member in members)
@@ -169,6 +178,6 @@ public static class Program
     }
 
     static string Show(object value) =>
-        value is string || !(value is IEnumerable list) ? (value is UnityEngine.Object o ? o.name : value?.ToString() ?? "null")
+        value is UnityEngine.Object o ? o.name : value is string || !(value is IEnumerable list) ? value?.ToString() ?? "null"
         : "[" + string.Join(", ", list.Cast<object>().Select(Show)) + "]";
 }

@@ -277,7 +277,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 		float seconds = time % 60;
 		float frand = (time * 100) % 100;
 
-		return string.Format ("{0:00}:{1:00}:{2:00}", Math.Floor(minners), seconds, frand);
+		return string.Format ("{0:00}:{1:00}:{2:00}", Math.Floor(minners), Math.Floor(seconds), Math.Floor(frand));
 	}
 
 	// Active black screen when we replay a level
@@ -510,7 +510,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 			}
 
 			for (int j = 0; j < currentRankParticles.Length; j++) {
-				currentRankParticles[i].Clear(false);
+				currentRankParticles[j].Clear(false);
 			}
 		}
 	}

@@ -406,8 +406,7 @@ public class GUIStartScreen : Singleton<GUIStartScreen>
 
     /// <summary>
     /// Gives minutes, seconds and hundredths. For 125.37 s: 2 minutes, seconds 5.37 shown as "05",
-    /// hundredths 37, so "02:05:37". Seconds are rounded, not floored, by the format, so 59.6 s
-    /// shows "60".
+    /// hundredths 37, so "02:05:37".
     /// </summary>
     string FormatTime(float time)
     {
@@ -415,7 +414,7 @@ public class GUIStartScreen : Singleton<GUIStartScreen>
         float seconds = time % 60;
         float fraction = (time * 100) % 100;
 
-        return string.Format("{0:00}:{1:00}:{2:00}", System.Math.Floor(minutes), seconds, fraction);
+        return string.Format("{0:00}:{1:00}:{2:00}", System.Math.Floor(minutes), System.Math.Floor(seconds), System.Math.Floor(fraction));
     }
     #endregion
 

@@ -25,11 +25,12 @@ namespace GameSparks.Core
         internal static readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
         internal static Player current;
 
-        internal static T Answer<T>(Func<T> serve, bool needsPlayer = true) where T : GSResponse, new()
+        internal static void Send<T>(Action<T> callback, Func<T> serve, bool needsPlayer = true) where T : GSResponse, new()
         {
-            if (!Available) return new T { Errors = new GSData { ["error"] = "UNAVAILABLE" } };
-            if (needsPlayer && current == null) return new T { Errors = new GSData { ["error"] = "NOT_AUTHORIZED" } };
-            return serve();
+            var response = !Available ? new T { Errors = new GSData { ["error"] = "UNAVAILABLE" } }
+                : needsPlayer && current == null ? new T { Errors = new GSData { ["error"] = "NOT_AUTHORIZED" } }
+                : serve();
+            callback?.Invoke(response);
         }
     }
 
@@ -98,13 +99,13 @@ namespace GameSparks.Api.Requests
             return this;
         }
 
-        public void Send(Action<AuthenticationResponse> callback) => callback?.Invoke(GS.Answer(() =>
+        public void Send(Action<AuthenticationResponse> callback) => GS.Send(callback, () =>
         {
             if (!GS.players.TryGetValue(_deviceId, out var player))
                 GS.players[_deviceId] = player = new GS.Player { id = "player" + (GS.players.Count + 1) };
             GS.current = player;
             return new AuthenticationResponse { UserId = player.id, DisplayName = player.displayName };
-        }, false));
+        }, false);
     }
 
     public class ChangeUserDetailsRequest
@@ -117,11 +118,11 @@ namespace GameSparks.Api.Requests
             return this;
         }
 
-        public void Send(Action<ChangeUserDetailsResponse> callback) => callback?.Invoke(GS.Answer(() =>
+        public void Send(Action<ChangeUserDetailsResponse> callback) => GS.Send(callback, () =>
         {
             GS.current.displayName = _displayName;
             return new ChangeUserDetailsResponse();
-        }));
+        });
     }
 
     public class LogEventRequest
@@ -147,12 +148,12 @@ namespace GameSparks.Api.Requests
             return this;
         }
 
-        public void Send(Action<LogEventResponse> callback) => callback?.Invoke(GS.Answer(() =>
+        public void Send(Action<LogEventResponse> callback) => GS.Send(callback, () =>
         {
             if (!GS.current.events.TryGetValue(_eventKey, out var logged)) GS.current.events[_eventKey] = logged = new GSData();
             foreach (var attribute in _attributes) logged[attribute.Key] = attribute.Value;
             return new LogEventResponse { ScriptData = logged };
-        }));
+        });
     }
 
     public class LeaderboardDataRequest
@@ -177,7 +178,7 @@ namespace GameSparks.Api.Requests
             .Select((p, i) => new LeaderboardData { Rank = i + 1, UserId = p.id, UserName = p.displayName, values = p.events[shortCode] }).ToList();
 
         public void Send(Action<LeaderboardDataResponse> callback) =>
-            callback?.Invoke(GS.Answer(() => new LeaderboardDataResponse { Data = Ranked().Take((int)entryCount).ToList() }));
+            GS.Send(callback, () => new LeaderboardDataResponse { Data = Ranked().Take((int)entryCount).ToList() });
     }
 
     /// <summary>The player's row with up to entryCount rows on each side.</summary>
@@ -187,13 +188,13 @@ namespace GameSparks.Api.Requests
 
         public new AroundMeLeaderboardRequest SetEntryCount(long count) => (AroundMeLeaderboardRequest)base.SetEntryCount(count);
 
-        public void Send(Action<AroundMeLeaderboardResponse> callback) => callback?.Invoke(GS.Answer(() =>
+        public void Send(Action<AroundMeLeaderboardResponse> callback) => GS.Send(callback, () =>
         {
             var ranked = Ranked();
             int index = ranked.FindIndex(d => d.UserId == GS.current.id);
             if (index < 0) return new AroundMeLeaderboardResponse { Errors = new GSData { ["leaderboard"] = "NO_ENTRY" } };
             int first = (int)Math.Max(0, index - entryCount);
             return new AroundMeLeaderboardResponse { Data = ranked.Skip(first).Take(index - first + 1 + (int)entryCount).ToList() };
-        }));
+        });
     }
 }

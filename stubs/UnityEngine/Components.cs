@@ -47,6 +47,8 @@ namespace UnityEngine
 
         public void Play(bool withChildren = true) => isPlaying = true;
 
-        public void Clear(bool withChildren = true) => isPlaying = false;
+        public void Clear(bool withChildren = true)
+        {
+        }
     }
 }

@@ -68,6 +68,8 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion();
 
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
+
+        public override string ToString() => eulerAngles.ToString();
     }
 
     public struct Color

@@ -28,6 +28,8 @@ namespace UnityEngine
         public Vector2 point;
         public Vector2 normal;
         public float distance;
+
+        public override string ToString() => collider != null ? collider.name : "none";
     }
 
     public static class Physics2D
