@@ -8,7 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The host's part for the tests: a fresh player, the example's scene builders, and typed commands.
+/// The host's part for the tests: a fresh player on a fresh backend, the example's scene
+/// builders, and the example's typed commands.
 /// </summary>
 public abstract class Play
 {
@@ -18,10 +19,20 @@ public abstract class Play
     {
         PlayerPrefs.DeleteAll();
         GS.Available = true;
+        GS.players.Clear();
+        GS.current = null;
+        GSParams.globalRecordList.Clear();
+        GSParams.aroundRecordList.Clear();
         GameSparksService.isAuthorized = false;
-        SystemInfo.deviceUniqueIdentifier = Guid.NewGuid().ToString("N");
+        GameServices.unlocked.Clear();
+        SystemInfo.deviceUniqueIdentifier = "this-device";
+        foreach (var axis in new[] { "Horizontal", "Vertical", "Jump", "Fire1" }) Input.SetAxis(axis, 0f);
+        CharacterBehaviour.direction = Directions.Right;
+        Application.quitRequested = false;
         Time.timeScale = 1f;
     }
+
+    protected static string Scene => SceneManager.GetActiveScene().name;
 
     protected static void Load(string scene)
     {
@@ -29,10 +40,24 @@ public abstract class Play
         Engine.Step();
     }
 
+    /// <summary>Loads a level and waits for its intro to end.</summary>
+    protected static void Level(string level = "Level1_01_build")
+    {
+        Load(level);
+        Engine.Run(2.1f);
+    }
+
     protected static void Do(string command) => Program.Run(command);
 
-    protected static T Find<T>(string objectName = null) where T : Component =>
+    protected static GameObject Object(string name) => Engine.sceneObjects.First(o => o.name == name);
+
+    protected static T Find<T>(string objectName = null) =>
         Engine.sceneObjects.Where(o => objectName == null || o.name == objectName).SelectMany(o => o.GetComponents<T>()).First();
 
-    protected static string Text(string objectName) => Find<UILabel>(objectName).text;
+    protected static string Text(string objectName, string parentName = null) =>
+        Engine.sceneObjects.Where(o => o.name == objectName && (parentName == null || o.transform.parent?.name == parentName)).Select(o => o.GetComponent<UILabel>()).First().text;
+
+    protected static Vector3 Position => CharacterManager.Instance.transform.position;
+
+    protected static Vector2 Velocity => CharacterManager.Instance.GetComponent<Rigidbody2D>().velocity;
 }
