@@ -49,8 +49,9 @@ public class CharacterTests : Play
         Level();
         Do("hold Jump 1");
         Assert.Equal(8f, Velocity.y);
+        Engine.Run(0.35f);
+        Assert.False(Object("DustEffect").activeSelf);
         Do("release Jump");
-        Engine.Run(0.3f);
         Assert.False(Find<CollisionState>().onGround);
         Do("hold Jump 1");
         Assert.Equal(8f, Velocity.y);
