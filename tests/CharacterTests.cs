@@ -210,7 +210,8 @@ public class CharacterTests : Play
     {
         SavedData.keyFinderLevel = 5;
         Level();
-        Do("raise EventKeyNumberChanged Key 2");
+        Do("call GameObject@Key.SetActive False");
+        Do("raise EventKeyNumberChanged Key 1");
         Place(-4.5f, 1f);
         Assert.True(Find<KeyFinder>().directionRenderer.enabled);
     }
