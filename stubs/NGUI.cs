@@ -50,20 +50,15 @@ public class UIToggle : MonoBehaviour
     void OnClick() => value = !value;
 }
 
+/// <summary>Lays its children out in a column, one cell apart.</summary>
 public class UIGrid : MonoBehaviour
 {
-    public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public int maxPerLine;
 
     public void Reposition()
     {
         int i = 0;
-        foreach (Transform child in transform)
-        {
-            child.localPosition = maxPerLine > 0 ? new Vector3(i % maxPerLine * cellWidth, -(i / maxPerLine) * cellHeight) : new Vector3(0f, -i * cellHeight);
-            i++;
-        }
+        foreach (Transform child in transform) child.localPosition = new Vector3(0f, -cellHeight * i++);
     }
 }
 

@@ -51,14 +51,14 @@ public class StartScreenTests : Play
         SavedData.AddLevelPassed("Level1_01_build");
         SavedData.AddLevelPassed("Level1_02_build");
         SavedData.SetLevelResult("Level1_01_build", 30.5f, 1, 2);
-        SavedData.SetLevelResult("Level1_02_build", 45.5f, 2, 1);
+        SavedData.SetLevelResult("Level1_02_build", 45.49f, 2, 1);
         SavedData.AddLevelUnlocked("Level1_03_build");
         SavedData.displayName = "Jane";
         Load("StartScreen");
         Assert.Equal("Levels Unlocked: 2", Text("UnlockedLevels"));
         Assert.Equal("Levels Passed: 2", Text("PassedLevels"));
         Assert.Equal("Total Deaths: 3", Text("Deaths"));
-        Assert.Equal("Avr Time: 00:38:00", Text("AverageTime"));
+        Assert.Equal("Avr Time: 00:37:99", Text("AverageTime"));
         Assert.Equal("Jane", Text("Username"));
     }
 
