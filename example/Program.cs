@@ -137,7 +137,7 @@ public static class Program
         if (type == typeof(string)) return word;
         if (type.IsEnum) return Enum.Parse(type, word);
         if (type == typeof(Action)) return (Action)(() => Console.WriteLine("  (done)"));
-        if (type == typeof(List<GameObject>)) return GameObject.FindGameObjectsWithTag(word).ToList();
+        if (type == typeof(List<GameObject>)) return Engine.sceneObjects.Where(o => o.tag == word).ToList();
         if (type == typeof(GameObject)) return Engine.sceneObjects.First(o => o.name == word);
         if (typeof(Component).IsAssignableFrom(type)) return Engine.sceneObjects.First(o => o.name == word).GetComponents<Component>().First(type.IsInstanceOfType);
         if (type == typeof(Color)) return typeof(Color).GetProperty(word).GetValue(null);

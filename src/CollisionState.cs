@@ -21,7 +21,7 @@ public class CollisionState : MonoBehaviour
     }
 
     private void FixedUpdate() {
-        Vector2 center = (Vector2)transform.position + _box.offset;
+        Vector2 center = transform.position;
         Vector2 half = _box.size / 2f;
 
         RaycastHit2D ground = Physics2D.Raycast(center, new Vector2(0f, -1f), half.y + skin);

@@ -510,7 +510,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 			}
 
 			for (int j = 0; j < currentRankParticles.Length; j++) {
-				currentRankParticles[j].Clear(false);
+				currentRankParticles[i].Clear(false);
 			}
 		}
 	}

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The menu's music. fromIntro tells that the menu was reached from the intro.
+/// The menu's music. fromIntro tells that the menu was reached from the intro scene, which is not
+/// among these scripts.
 /// </summary>
 public class HomeManager : Singleton<HomeManager>
 {

@@ -4,7 +4,7 @@ using System.Linq;
 
 /// <summary>
 /// The weapon shop: it creates a row for each item, asks the player to confirm a purchase, and
-/// shows a hint on the shop's button while an item is affordable.
+/// shows a hint on the shop's button when an item not yet owned is affordable.
 /// </summary>
 public class ShopManager : Singleton<ShopManager> {
 

@@ -1,6 +1,6 @@
 // Stand-in for the ad services: the AdMob banner and interstitial, the Chartboost interstitial and
-// the Unity Ads video. No ad is real: each call only logs what would show, and a closed ad calls
-// back at once.
+// the Unity Ads video. No ad is real: the banner shows nothing, each other ad only logs what would
+// show, and a closed ad calls back at once.
 using UnityEngine;
 
 public class AdsService : Singleton<AdsService>
@@ -26,9 +26,11 @@ public class AdsService : Singleton<AdsService>
 
 public class AdsBanner
 {
-    public bool visible;
+    public void Show()
+    {
+    }
 
-    public void Show() => visible = true;
-
-    public void Hide() => visible = false;
+    public void Hide()
+    {
+    }
 }

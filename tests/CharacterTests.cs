@@ -109,6 +109,7 @@ public class CharacterTests : Play
         Do("hold Fire1 1");
         Assert.Single(Projectiles);
         Assert.Equal(Position, Projectiles[0].transform.position);
+        Assert.Equal("item_shop_1_fire", SFXManager.Instance.sfxSource.lastOneShot.name);
         Engine.Run(0.3f);
         Assert.Single(Projectiles);
         Engine.Run(2f);

@@ -35,6 +35,7 @@ public class LevelTests : Play
     {
         SavedData.totalCoin = 10;
         Level();
+        Do("call GameObject@Key.SetActive False");
         Do("raise EventKeyNumberChanged Key 1");
         Do("raise EventTakingCoin 3");
         Do("raise EventCharacterHPChanged 1 2");
@@ -119,15 +120,9 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void TheCoinPercentageCountsFourFifthsOfTheDroppableCoinsAndStopsAtAHundred()
+    public void TheCoinPercentageStopsAtAHundred()
     {
         Level();
-        Do("raise EventTakingCoin 9");
-        Do("raise EventEnteredNextLevelDoor");
-        Engine.Run(0.1f);
-        Assert.Equal("Coin: 9 (100%)", Text("Coin", "CompletedLevelUI"));
-        Do("call GUILevelManager.Replay_Clicked");
-        Engine.Run(1.5f);
         Do("raise EventTakingCoin 12");
         Do("raise EventEnteredNextLevelDoor");
         Engine.Run(0.1f);

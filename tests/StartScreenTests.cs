@@ -25,6 +25,7 @@ public class StartScreenTests : Play
         Do("call GUIStartScreen.Setting_Pressed");
         Do("wait 0.4");
         Assert.True(Object("SettingPanel").activeSelf);
+        Assert.Equal(1f, Find<TweenAlpha>("SettingPanel").value);
         Assert.False(Object("WorldSelectionPanel").activeSelf);
         Do("call GUIStartScreen.Setting_Pressed");
         Assert.True(Object("SettingPanel").activeSelf);
@@ -43,6 +44,9 @@ public class StartScreenTests : Play
         Assert.True(HomeManager.Instance.musicSource.mute);
         Load("StartScreen");
         Assert.True(Find<UIToggle>("MusicToggle").value);
+        Level();
+        Do("raise EventTakingCoin 1");
+        Assert.Null(SFXManager.Instance.sfxSource.lastOneShot);
     }
 
     [Fact]
@@ -65,7 +69,6 @@ public class StartScreenTests : Play
     [Fact]
     public void WithNoLevelPassedTheAverageTimeIsZeroAndTheNameNoname()
     {
-        GS.Available = false;
         Load("StartScreen");
         Assert.Equal("Avr Time: 00:00:00", Text("AverageTime"));
         Assert.Equal("Noname", Text("Username"));
@@ -102,6 +105,8 @@ public class StartScreenTests : Play
         Assert.Equal("StartScreen", Scene);
         Do("call LevelSelection#1.LoadLevel_Clicked");
         Assert.True(Object("LoadingLevelPanel").activeSelf);
+        Engine.Step();
+        Assert.True(HomeManager.Instance.musicSource.volume < 1f);
         Do("wait 0.1");
         Assert.Equal("Level1_02_build", Scene);
     }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's built-in components and assets. Nothing is drawn or heard: a camera keeps
-// its size, a sprite renderer its sprite and colour, an audio source whether it plays and is muted.
+// its size, a sprite renderer its sprite and colour, an audio source whether it plays, is muted,
+// and the clip it last played once.
 namespace UnityEngine
 {
     public class ScriptableObject : Object
@@ -31,14 +32,13 @@ namespace UnityEngine
         public float volume = 1f;
         public bool mute;
         public bool isPlaying;
+        public AudioClip lastOneShot;
 
         public void Play() => isPlaying = true;
 
         public void Stop() => isPlaying = false;
 
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
+        public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
     }
 
     public class ParticleSystem : Component

@@ -179,15 +179,9 @@ namespace UnityEngine
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : value;
-            if (!(value is IList list)) return value;
-            var copy = value is Array array
-                ? Array.CreateInstance(array.GetType().GetElementType(), array.Length)
-                : (IList)Activator.CreateInstance(value.GetType());
-            for (int i = 0; i < list.Count; i++)
-            {
-                if (copy is Array) copy[i] = Remap(list[i], map);
-                else copy.Add(Remap(list[i], map));
-            }
+            if (!(value is Array array)) return value;
+            var copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
+            for (int i = 0; i < array.Length; i++) copy.SetValue(Remap(array.GetValue(i), map), i);
             return copy;
         }
 

@@ -189,8 +189,6 @@ namespace UnityEngine
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => children.Count;
 
-        public Transform GetChild(int index) => children[index];
-
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 }

@@ -6,26 +6,21 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1f;
     }
 
     public class Collider2D : Behaviour
     {
         public Vector2 size = Vector2.one;
-        public Vector2 offset;
-        public bool isTrigger;
         public bool usedByEffector;
     }
 
     public class Collision2D
     {
-        public Collider2D collider;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public Vector2 normal;
         public float distance;
 
@@ -41,9 +36,8 @@ namespace UnityEngine
             var best = new RaycastHit2D();
             foreach (var box in Engine.Live<Collider2D>())
             {
-                if (box.isTrigger) continue;
                 float angle = box.transform.rotation.eulerAngles.z * Mathf.Deg2Rad, cos = Mathf.Cos(angle), sin = Mathf.Sin(angle);
-                Vector2 rel = origin - ((Vector2)box.transform.position + box.offset);
+                Vector2 rel = origin - (Vector2)box.transform.position;
                 float[] o = { rel.x * cos + rel.y * sin, -rel.x * sin + rel.y * cos };
                 float[] d = { direction.x * cos + direction.y * sin, -direction.x * sin + direction.y * cos };
                 float[] h = { box.size.x / 2f, box.size.y / 2f };
@@ -70,7 +64,6 @@ namespace UnityEngine
                 {
                     collider = box,
                     distance = enter,
-                    point = origin + direction * enter,
                     normal = new Vector2(n.x * cos - n.y * sin, n.x * sin + n.y * cos)
                 };
             }
@@ -83,9 +76,9 @@ namespace UnityEngine
             foreach (var body in Engine.Live<Rigidbody2D>())
             {
                 var box = body.GetComponent<Collider2D>();
-                var v = body.velocity + gravity * (body.gravityScale * dt);
+                var v = body.velocity + gravity * dt;
                 Vector3 position = body.transform.position;
-                Vector2 center = (Vector2)position + box.offset, half = box.size / 2f;
+                Vector2 center = position, half = box.size / 2f;
                 float dx = v.x * dt, dy = v.y * dt;
                 if (dx != 0f)
                 {
@@ -105,7 +98,7 @@ namespace UnityEngine
                 }
                 center.y += dy;
                 body.velocity = v;
-                body.transform.position = new Vector3(center.x - box.offset.x, center.y - box.offset.y, position.z);
+                body.transform.position = new Vector3(center.x, center.y, position.z);
             }
         }
     }

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.SceneManagement. Loading a scene destroys the objects of the one
 // before and builds the new one from the builder the host gave for its name (a scene file in
 // Unity); the built objects get Awake and OnEnable only once the whole scene stands. An async
-// load completes at the start of the next frame.
+// load's progress rises by 0.3 a frame to 0.9, as Unity reports it, and the scene changes on the
+// frame after that.
 using System;
 using System.Collections.Generic;
 
@@ -48,6 +49,11 @@ namespace UnityEngine.SceneManagement
         internal static void CompleteLoad()
         {
             if (_pending == null) return;
+            if (_pending.progress < 0.9f)
+            {
+                _pending.progress = Math.Min(0.9f, _pending.progress + 0.3f);
+                return;
+            }
             var operation = _pending;
             _pending = null;
             LoadScene(_pendingName);
