@@ -118,7 +118,8 @@ public static class Program
             var p = parameters[i].ParameterType;
             values[i] = p == typeof(object) ? null
                 : typeof(EventArgs).IsAssignableFrom(p) ? Fields(p, args.Skip(next).ToList())
-                : next < args.Count ? Value(args[next++], p) : parameters[i].DefaultValue;
+                : next < args.Count ? Value(args[next++], p)
+                : parameters[i].HasDefaultValue ? parameters[i].DefaultValue : p == typeof(Action) ? Value(null, p) : null;
         }
         method.Invoke(instance, values);
     }

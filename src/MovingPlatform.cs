@@ -17,16 +17,15 @@ public class MovingPlatform : MonoBehaviour
         _start = transform.position;
     }
 
-    private void Update() {
+    // The platform moves before the physics step, by the velocity that it gave in the frame
+    // before, so that a character on it, which takes that velocity, keeps its place.
+    private void FixedUpdate() {
+        transform.position += (Vector3)velocity * Time.deltaTime;
         Vector3 toTarget = (_forward ? _start + endOffset : _start) - transform.position;
-        float step = speed * Time.deltaTime;
-        if (toTarget.magnitude <= step) {
-            transform.position += toTarget;
+        if (toTarget.magnitude < 0.001f) {
             _forward = !_forward;
-            return;
+            toTarget = (_forward ? _start + endOffset : _start) - transform.position;
         }
-        toTarget.Normalize();
-        velocity = toTarget * speed;
-        transform.position += toTarget * step;
+        velocity = toTarget * Mathf.Min(speed / toTarget.magnitude, 1f / Time.deltaTime);
     }
 }

@@ -45,6 +45,7 @@ public class ShopManager : Singleton<ShopManager> {
 			_itemShops.Add(row.GetComponent<ItemShop>());
 		}
 		itemGrid.GetComponent<UIGrid>().Reposition();
+		ShowHintOnButton();
 
 		GameSparksService.OnSyncData += ReSync;
 	}

@@ -103,39 +103,48 @@ public class CharacterTests : Play
     }
 
     [Fact]
-    public void FireKeepsToTheRateReusesThePoolAndDuckingShotsStartLower()
+    public void ShotsKeepToTheRateFlyTheWayTheCharacterFacesToTheirRangeAndAreReused()
     {
         Level();
         Do("hold Fire1 1");
-        Assert.Single(Projectiles);
-        Assert.Equal(Position, Projectiles[0].transform.position);
+        var first = Projectiles.Single();
+        Assert.Equal(Position, first.transform.position);
         Assert.Equal("item_shop_1_fire", SFXManager.Instance.sfxSource.lastOneShot.name);
+        Do("call CharacterProjectile#0.OnCollisionEnter2D");
+        Assert.Equal("item_shop_1_hit", SFXManager.Instance.sfxSource.lastOneShot.name);
         Engine.Run(0.3f);
         Assert.Single(Projectiles);
-        Engine.Run(2f);
-        Assert.Equal(3, Projectiles.Length);
+        Assert.Equal(Position.x + 3f, first.transform.position.x, 0);
+        Engine.Run(0.35f);
+        Assert.False(first.activeSelf);
+        Engine.Run(0.3f);
+        Assert.True(first.activeSelf);
+        Assert.Equal(2, Projectiles.Length);
         Do("release Fire1");
         Do("raise EventCharacterStateChanged REPSAWN");
         Assert.All(Projectiles, p => Assert.False(p.activeSelf));
         Engine.Run(0.5f);
+        Do("hold Horizontal -1");
+        Do("release Horizontal");
         Do("hold Vertical -1");
         Do("hold Fire1 1");
-        Assert.Equal(3, Projectiles.Length);
         var shot = Projectiles.Single(p => p.activeSelf);
         Assert.Equal(Position.y - 0.3f, shot.transform.position.y, 3);
+        Engine.Run(0.1f);
+        Assert.True(shot.transform.position.x < Position.x);
     }
 
     [Fact]
-    public void OnAMovingPlatformTheCharacterRidesWithIt()
+    public void OnAMovingPlatformTheCharacterKeepsItsPlaceThroughTheTurns()
     {
         Level();
         var platform = Find<MovingPlatform>();
         Place(platform.transform.position.x, 3f);
-        float x = Position.x;
-        Engine.Run(0.5f);
+        float x = Position.x, offset = Position.x - platform.transform.position.x;
+        Engine.Run(2.5f);
         Assert.NotNull(Find<CollisionState>().onMovingPlatform.collider);
-        Assert.Equal(platform.velocity, Velocity);
-        Assert.Equal(x + platform.velocity.x * 0.5f, Position.x, 1);
+        Assert.NotEqual(x, Position.x, 1);
+        Assert.Equal(offset, Position.x - platform.transform.position.x, 2);
     }
 
     [Fact]
@@ -144,6 +153,7 @@ public class CharacterTests : Play
         SavedData.totalCoin = 200;
         Level();
         Assert.Equal("item_shop_1", SavedData.currentProjectile);
+        Assert.False(Object("ShopHint").activeSelf);
         Do("call ItemShop#1.BuyOrEquipItem_Pressed");
         Assert.False(Object("ConfirmPopup").activeSelf);
         SavedData.totalCoin = 500;
