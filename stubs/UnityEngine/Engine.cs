@@ -223,8 +223,6 @@ namespace UnityEngine
                 {
                     WaitForSeconds _ => Time.time >= c.resumeAt,
                     WaitUntil until => until.predicate(),
-                    AsyncOperation operation => operation.isDone,
-                    Coroutine inner => inner.done,
                     _ => true
                 });
                 if (ready) Advance(c);
