@@ -268,7 +268,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 	}
 
 	public void God_Clicked() {
-		Cheater.godMode = false;
+		Cheater.godMode = !Cheater.godMode;
 	}
 
 	// Modify TextLabel in player friendly format
@@ -357,7 +357,6 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 		// Level coins are added to the saved total once here. The replay state sets _levelCoin
 		// back to 0 for the next run.
 		SavedData.totalCoin += _levelCoin;
-		SavedData.x2CoinDrop = false;
 
 		yield return null;
 		Singleton<ShopManager>.Instance.ShowHintOnButton ();
@@ -378,9 +377,9 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 		currentTimeLabel2.text = "Time: " + FormatTime(_playingTime);
 		levelDeathLabel.text = "Death: " + _deathNumber.ToString ();
 
-		// The divisor is 80% of the droppable coins, doubled under x2 drop, plus the pure coins.
-		// With 10 droppable and 5 pure coins it is 13, so 13 coins taken shows 100%. x2CoinDrop
-		// was already cleared above, so only the non-doubled branch runs here. The result is
+		// The divisor is 80% of the droppable coins plus the pure coins; under x2 drop, 80% of twice
+		// the droppable coins.
+		// With 10 droppable and 5 pure coins it is 13, so 13 coins taken shows 100%. The result is
 		// capped at 100 for display.
 		float coinPercent = (float)_levelCoin / ((SavedData.x2CoinDrop == true) ? ((float)Singleton<ObjectGenerator>.Instance.GetDropAbleCoinNumber() * 2f * 0.8f) : ((float)Singleton<ObjectGenerator>.Instance.GetDropAbleCoinNumber () * 0.8f + (float)Singleton<ObjectGenerator>.Instance.GetPureCoinNumber())) * 100f;
 		SavedData.x2CoinDrop = false;
@@ -726,6 +725,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 			if (i >= maxHeal) {
 				heartSprites [i].gameObject.SetActive (false);
 			} else {
+				heartSprites [i].gameObject.SetActive (true);
 				if (i < heal) {
 					heartSprites [i].spriteName = fullHearSprite;
 				} else {

@@ -140,7 +140,7 @@ public class GUITutorialManager : Singleton<GUITutorialManager>
     void EVENT_OnCharacterHPChanged(int heal, int maxHeal)
     {
         // Hearts past maxHeal are hidden; the rest are full below heal and empty otherwise. With
-        // heal 2 and max 3: full, full, empty. Hidden hearts are never shown again by this method.
+        // heal 2 and max 3: full, full, empty.
         for (int i = 0; i < heartSprites.Length; i++)
         {
             if (i >= maxHeal)
@@ -149,6 +149,7 @@ public class GUITutorialManager : Singleton<GUITutorialManager>
             }
             else
             {
+                heartSprites[i].gameObject.SetActive(true);
                 if (i < heal)
                 {
                     heartSprites[i].spriteName = fullHealthSprite;

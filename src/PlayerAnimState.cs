@@ -17,5 +17,5 @@ public enum PlayerAnimState {
     DUCK_ATTACK = 3 * 10 + 1,
     SLIDE_ATTACK = 4 * 10 + 1,
     DOUBLE_JUMP_ATTACK = 5 * 10 + 1,
-    FALL_ATTACK = 5 * 10 + 1,
+    FALL_ATTACK = 6 * 10 + 1,
 }
