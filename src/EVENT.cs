@@ -35,7 +35,7 @@ public static class EVENT
 
 	public static void EventTakingCoin(int quantity) { OnTakingCoin?.Invoke(quantity); }
 
-	public static void EventCharacterHPChanged(int heal, int maxHeal) { OnCharacterHPChanged?.Invoke(heal, maxHeal); }
+	public static void EventCharacterHPChanged(int health, int maxHealth) { OnCharacterHPChanged?.Invoke(health, maxHealth); }
 
 	public static void EventActiveFlashBang() { OnActiveFlashBang?.Invoke(); }
 

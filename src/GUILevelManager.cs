@@ -213,7 +213,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 
 		// An AdsService instance is needed before asking for the interstitial. The empty callback
 		// means leaving the level does not wait for the ad.
-		if (Singleton<AdsService>.Instance is object) {
+		if (Singleton<AdsService>.Instance != null) {
 			Singleton<AdsService>.Instance.ShowCBInterstial (() => {
 			});
 		}
@@ -225,7 +225,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 	public void Replay_Clicked() {
 
 		if (LevelStates.State == LevelState.COMPLETED) {
-			if (Singleton<AdsService>.Instance is object) {
+			if (Singleton<AdsService>.Instance != null) {
 				Singleton<AdsService>.Instance.ShowCBInterstial (() => {
 				});
 			}
@@ -254,7 +254,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 		}
 
 		Singleton<TransitionController>.Instance.DotTransition (0.75f, CharacterManager.Instance.transform.position, () => {
-			if (Singleton<AdsService>.Instance is object) {
+			if (Singleton<AdsService>.Instance != null) {
 				Singleton<AdsService>.Instance.ShowCBInterstial (() => {
 				});
 			}
@@ -273,11 +273,11 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 
 	// Modify TextLabel in player friendly format
 	private string FormatTime(float time) {
-		float minners = time / 60;
+		float minutes = time / 60;
 		float seconds = time % 60;
-		float frand = (time * 100) % 100;
+		float fraction = (time * 100) % 100;
 
-		return string.Format ("{0:00}:{1:00}:{2:00}", Math.Floor(minners), Math.Floor(seconds), Math.Floor(frand));
+		return string.Format ("{0:00}:{1:00}:{2:00}", Math.Floor(minutes), Math.Floor(seconds), Math.Floor(fraction));
 	}
 
 	// Active black screen when we replay a level
@@ -381,7 +381,7 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 		// the droppable coins.
 		// With 10 droppable and 5 pure coins it is 13, so 13 coins taken shows 100%. The result is
 		// capped at 100 for display.
-		float coinPercent = (float)_levelCoin / ((SavedData.x2CoinDrop == true) ? ((float)Singleton<ObjectGenerator>.Instance.GetDropAbleCoinNumber() * 2f * 0.8f) : ((float)Singleton<ObjectGenerator>.Instance.GetDropAbleCoinNumber () * 0.8f + (float)Singleton<ObjectGenerator>.Instance.GetPureCoinNumber())) * 100f;
+		float coinPercent = _levelCoin / ((SavedData.x2CoinDrop == true) ? (Singleton<ObjectGenerator>.Instance.GetDropAbleCoinNumber() * 2f * 0.8f) : (Singleton<ObjectGenerator>.Instance.GetDropAbleCoinNumber () * 0.8f + Singleton<ObjectGenerator>.Instance.GetPureCoinNumber())) * 100f;
 		SavedData.x2CoinDrop = false;
 		levelCoinLabel.text = "Coin: " + _levelCoin.ToString () + " (" + Math.Round(coinPercent > 100 ? 100 : coinPercent, 0) + "%)";
 
@@ -593,9 +593,6 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 		ao.allowSceneActivation = true;
 
 		while (!ao.isDone) {
-			// Unity reports async load progress from 0 to 0.9, so dividing by 0.9 maps it to 0 to
-			// 1.
-			float progress = Mathf.Clamp01 (ao.progress / 0.9f);
 			yield return null;
 		}
 	}
@@ -718,15 +715,15 @@ public class GUILevelManager : Singleton<GUILevelManager> {
 		Singleton<SFXManager>.Instance.PlayCoinSFXClip ();
 	}
 
-	private void EVENT_OnCharacterHPChanged(int heal, int maxHeal) {
+	private void EVENT_OnCharacterHPChanged(int health, int maxHealth) {
 
 		for (int i = 0; i < heartSprites.Length; i++) {
-			// Hearts beyond maxHeal are hidden. Hearts below heal are full and the rest are empty.
-			if (i >= maxHeal) {
+			// Hearts beyond maxHealth are hidden. Hearts below health are full and the rest are empty.
+			if (i >= maxHealth) {
 				heartSprites [i].gameObject.SetActive (false);
 			} else {
 				heartSprites [i].gameObject.SetActive (true);
-				if (i < heal) {
+				if (i < health) {
 					heartSprites [i].spriteName = fullHearSprite;
 				} else {
 					heartSprites [i].spriteName = emptyHeartSprite;

@@ -89,7 +89,7 @@ public class GUIStartScreen : Singleton<GUIStartScreen>
     private int _rankOfPlayer = 0;
     #endregion
 
-    #region B.CORE
+    #region CORE
     void Start()
     {
         System.GC.Collect();
@@ -163,7 +163,7 @@ public class GUIStartScreen : Singleton<GUIStartScreen>
 
         // Any BackgroundMusic object left from another scene is destroyed here.
         BackgroundMusic bm = (BackgroundMusic)FindObjectOfType(typeof(BackgroundMusic));
-        if (!ReferenceEquals(bm, null))
+        if (bm != null)
             Destroy(bm.gameObject);
 
         sfxToggle.value = SavedData.muteSFX;

@@ -25,7 +25,7 @@ public class GUITutorialManager : Singleton<GUITutorialManager>
     public string emptyHealthSprite;
     #endregion
 
-    #region B.CORE
+    #region CORE
     void Start()
     {
         // Set before the fade so the HUD stays hidden until the camera zoom ends and switches the
@@ -130,27 +130,26 @@ public class GUITutorialManager : Singleton<GUITutorialManager>
 
     void EVENT_OnTakingCoin(int quantity)
     {
-        // Shows the saved total plus this pickup; the shown code does not add the pickup to
-        // SavedData.
+        // Shows the saved total plus this pickup; the pickup is not added to SavedData here.
         totalCoinLabel.text = (SavedData.totalCoin + quantity).ToString();
 
         SFXManager.Instance.PlayCoinSFXClip();
     }
 
-    void EVENT_OnCharacterHPChanged(int heal, int maxHeal)
+    void EVENT_OnCharacterHPChanged(int health, int maxHealth)
     {
-        // Hearts past maxHeal are hidden; the rest are full below heal and empty otherwise. With
-        // heal 2 and max 3: full, full, empty.
+        // Hearts past maxHealth are hidden; the rest are full below health and empty otherwise. With
+        // health 2 and max 3: full, full, empty.
         for (int i = 0; i < heartSprites.Length; i++)
         {
-            if (i >= maxHeal)
+            if (i >= maxHealth)
             {
                 heartSprites[i].gameObject.SetActive(false);
             }
             else
             {
                 heartSprites[i].gameObject.SetActive(true);
-                if (i < heal)
+                if (i < health)
                 {
                     heartSprites[i].spriteName = fullHealthSprite;
                 }

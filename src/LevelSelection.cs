@@ -74,7 +74,7 @@ public class LevelSelection : MonoBehaviour {
 
 	public void LoadLevel_Clicked()
 	{
-		(Singleton<GUIStartScreen>.Instance as GUIStartScreen).LoadLevel(_levelID);
+		Singleton<GUIStartScreen>.Instance.LoadLevel(_levelID);
 	}
 
 	/// <summary>
@@ -124,8 +124,8 @@ public class LevelSelection : MonoBehaviour {
 		float minute = time / 60;
 		float second = time % 60;
 		
-		float milisecond = (time * 100) % 100;
+		float fraction = (time * 100) % 100;
 		
-		return string.Format("{0:00}:{1:00}:{2:00}", System.Math.Floor(minute), System.Math.Floor(second), System.Math.Floor(milisecond));
+		return string.Format("{0:00}:{1:00}:{2:00}", System.Math.Floor(minute), System.Math.Floor(second), System.Math.Floor(fraction));
 	}
 }

@@ -102,7 +102,7 @@ public class WorldBehaviour : MonoBehaviour {
 			prefab.GetComponent<LevelSelection>().Assign(lvEntity);
 			_listLevel.Add(prefab.GetComponent<LevelSelection>());
 
-			(levelGrid.GetComponent<UIGrid>() as UIGrid).Reposition();
+			levelGrid.GetComponent<UIGrid>().Reposition();
 		}
 
 		_isCreated = true;
